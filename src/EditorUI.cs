@@ -1,0 +1,9 @@
+using SqlAdapter;
+
+internal class EditorUI
+{
+    /// <summary>
+    /// The ship that edit mode designs.
+    /// </summary>
+    public static Ship ShipForEditor = new Ship();
+}

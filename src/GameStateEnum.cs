@@ -1,0 +1,5 @@
+internal enum GameStateEnum
+{
+    GameOnSpace,
+    SelfDestruct
+}

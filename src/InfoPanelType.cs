@@ -1,0 +1,5 @@
+internal enum InfoPanelType
+{
+    Item,
+    Ship
+}

@@ -1,0 +1,5 @@
+internal enum SpriteTypeEnum
+{
+    Equipment,
+    Ship
+}

@@ -1,0 +1,7 @@
+namespace SqlAdapter
+{
+    public class Character
+    {
+        public bool InStation { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace SqlAdapter
+{
+    public enum CommandEnum
+    {
+        ItemFromEquipToStorage,
+        ItemFromStorageToEquip,
+        Refill,
+        RepairArmor,
+        SelfDestruct
+    }
+}

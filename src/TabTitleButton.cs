@@ -1,0 +1,5 @@
+using UnityEngine.UI;
+
+internal class TabTitleButton : Button
+{
+}
