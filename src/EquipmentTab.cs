@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// <summary>
 /// Ship fitting tab. Drawing runs on two flags: NeedUpdate triggers a full reset (ship type,
 /// selection, reactor texts), and _equipmentNeedUpdate redraws slots, bars and buttons. Both are
-/// read only in UpdateTab, which Update calls each frame while NeedUpdate is set.
+/// read only in UpdateTab, which Update calls each frame while either is set.
 /// </summary>
 internal class EquipmentTab : TabUI
 {
@@ -580,7 +580,7 @@ internal class EquipmentTab : TabUI
 
     private void Update()
     {
-        if (NeedUpdate)
+        if (NeedUpdate || _equipmentNeedUpdate)
         {
             UpdateTab();
         }
@@ -627,6 +627,15 @@ internal class EquipmentTab : TabUI
         UpdateTab();
     }
 
+    /// <summary>
+    /// Public entry point for the selection list's rows. The row is kept for the info button.
+    /// </summary>
+    public void SelectItemByNumber(int itemNumber)
+    {
+        _currentSelectedItem = itemNumber;
+        _itemSelectingInfoButton.gameObject.SetActive(true);
+    }
+
     public void TEMP_CLICK()
     {
         _tempPanel.gameObject.SetActive(true);
@@ -649,6 +658,7 @@ internal class EquipmentTab : TabUI
                     if (s != null)
                     {
                         _blueprintsShip.UserShipEquipment.Remove(s);
+                        _equipmentNeedUpdate = true;
                     }
                 }
                 else
@@ -890,8 +900,8 @@ internal class EquipmentTab : TabUI
     }
 
     /// <summary>
-    /// Picks the info source by mode. The selection lists use _currentSelectedItem, which EquipItem
-    /// resets to -1.
+    /// Picks the info source by mode. The selection lists use _currentSelectedItem, which
+    /// SelectItemByNumber sets and EquipItem resets to -1.
     /// </summary>
     public void OpenItemInfoPanel()
     {
@@ -927,6 +937,7 @@ internal class EquipmentTab : TabUI
     private void EquipItem(CommonItem currentSelectedItem)
     {
         _currentSelectedItem = -1;
+        _itemSelectingInfoButton.gameObject.SetActive(false);
         if (currentSelectedItem == null)
         {
             _newItem = null;
