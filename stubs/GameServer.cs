@@ -5,7 +5,7 @@ using System.Collections.Concurrent;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading.Tasks;
+using System.Threading;
 
 internal class GameServer
 {
@@ -19,22 +19,16 @@ internal class GameServer
     {
         _listener.Start();
         Port = ((IPEndPoint) _listener.LocalEndpoint).Port;
-        Task.Run(Listen);
+        new Thread(Listen) {IsBackground = true}.Start();
     }
 
-    private async Task Listen()
+    private void Listen()
     {
-        while (true)
+        var reader = new StreamReader(_listener.AcceptTcpClient().GetStream());
+        string line;
+        while ((line = reader.ReadLine()) != null)
         {
-            var reader = new StreamReader((await _listener.AcceptTcpClientAsync()).GetStream());
-            _ = Task.Run(() =>
-            {
-                string line;
-                while ((line = reader.ReadLine()) != null)
-                {
-                    Commands.Add(line);
-                }
-            });
+            Commands.Add(line);
         }
     }
 }
