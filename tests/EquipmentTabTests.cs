@@ -66,7 +66,7 @@ public class EquipmentTabTests
     }
 
     [Fact]
-    public void UnfittingAskesTheServerForTheSlot()
+    public void UnfittingAsksTheServerForTheSlot()
     {
         Start();
         Assert.Contains(Click("Slot1/SlotButton", "_equipButton"),
